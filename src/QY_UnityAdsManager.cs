@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
 
-using Game_Common;
-
 public class QY_UnityAdsManager : MonoBehaviour 
 {
 	public string appId;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Cloud.Analytics;
 using System.Collections.Generic;
-using Game_Common;
 
 /// <summary>
 /// Reports play events as custom analytics events. Each call builds a fresh payload dictionary,
@@ -10,6 +9,7 @@ using Game_Common;
 public class QY_UnityAnalytics : MonoBehaviour 
 {
 	public int ClientVersionCode;
+	private static WeaponSystemManager WeaponSystemManager { get { return Game_Common.WeaponSystemManager; } }
 	public static string EN_LevelBegin = "LevelBegin";
 	public static string EN_LevelCompleted = "LevelCompleted";
 	public static string EN_LevelEnd = "LevelEnd";

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GameDataEditor;
 
 /// <summary>
 /// Quest list panel; rows are reused by position and rebuilt each time the panel is enabled.
@@ -70,7 +69,7 @@ public class UIGO_Quest_Manager : MonoBehaviour {
 			aGO.transform.Find ("Sprite_Icon").GetComponent<UISprite>().spriteName = Game_Common.DataManager.GetQuestData (aQuest.QuestId).ArtResource;
 			// Stage quests format the description with 1-based stage and level numbers from
 			// RequireNum and hide the progress label; other quests show done/required.
-			if (aQuest.QuestType.QuestEnum == QuestSystemManager.EQuestType.Stage)
+			if (aQuest.QuestType.QuestEnum == QuestSystemManager.EQuest.LevelComplete)
 			{
 				aGO.transform.Find ("Label_Desc").GetComponent<UILabel>().text = string.Format(Game_Common.DataManager.QuestDataDict[aQuest.QuestId].Desc, (Game_Common.QuestSystemManager.GetStageIndexByRequire(Game_Common.DataManager.QuestDataDict[aQuest.QuestId].RequireNum)+1), (Game_Common.QuestSystemManager.GetLevelIndexByRequire(Game_Common.DataManager.QuestDataDict[aQuest.QuestId].RequireNum)+1));
 				aGO.transform.Find ("Label_Progress").GetComponent<UILabel>().text = aQuest.DoneNum.ToString()+"/"+aQuest.Require;

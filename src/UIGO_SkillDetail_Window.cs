@@ -1,9 +1,5 @@
 using UnityEngine;
 
-using Game_Common;
-
-using DataManager;
-
 /// <summary>
 /// Detail window for one skill. SelectedSkillIndex must be set before the window is enabled,
 /// because OnEnable reads it.
@@ -11,6 +7,7 @@ using DataManager;
 public class UIGO_SkillDetail_Window : MonoBehaviour {
 
 		public int SelectedSkillIndex;
+		private static SkillManagementSystemManager SkillManagementSystemManager { get { return Game_Common.SkillManagementSystemManager; } }
 		
 		public UILabel UILabel_SkillInfoDetail;
 		public UIButton UIBtn_SpeedUp;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameDataEditor;
 
 /// <summary>
 /// Skill list panel that shows points, free labs and live upgrade timers for each skill button.

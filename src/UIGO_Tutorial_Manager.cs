@@ -1,9 +1,5 @@
 using UnityEngine;
 
-using Game_Common;
-
-using DataManager;
-
 public class UIGO_Tutorial_Manager : MonoBehaviour {
 
 	public GameObject UIGO_TipHand_Prefab;
@@ -102,8 +98,8 @@ public class UIGO_Tutorial_Manager : MonoBehaviour {
 	{
 		if(theQ.QuestType.QuestEnum == QuestSystemManager.EQuest.LevelComplete)
 		{
-			int theStageIndex = QuestSystemManager.GetStageIndexByRequire(theQ.Require);
-			int theLevelIndex = QuestSystemManager.GetLevelIndexByRequire(theQ.Require);
+			int theStageIndex = Game_Common.QuestSystemManager.GetStageIndexByRequire(theQ.Require);
+			int theLevelIndex = Game_Common.QuestSystemManager.GetLevelIndexByRequire(theQ.Require);
 
 			BattleManager.EGameDifficulty theD = BattleManager.EGameDifficulty.EGD_Easy;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using DataManager;
-using Game_Common;
 
 public class WeaponSystemManager : MonoBehaviour {
 
