@@ -114,8 +114,11 @@ public class UIGO_DailyEvent_Manager : MonoBehaviour
 		if (Game_Common.DailyEventSystemManager.IsCanCompleteDailyEvent(tempDailyEventIndex) )
 		{
 			Game_Common.DailyEventSystemManager.ObtainDailyEventReward(tempDailyEventIndex);
-			// The unit is removed from the grid once its reward is claimed.
+			// Claiming reloads the list without this event, so the unit leaves the grid at once and
+			// the remaining units take the indexes of the reloaded list.
+			theGO.transform.parent = null;
 			UI_Utility.RemoveUIGridItem(this.UIGrid_DailyEventUnitList,theGO);
+			UpdatePanel();
 		}
 		else
 		{

@@ -55,6 +55,31 @@ public class ServicePanelTests {
 	}
 
 	[Fact]
+	public void ClaimsInARowWithoutReopeningGrantEachUnitsOwnEvent() {
+		Scene.Boot();
+		PlayerEquipManager.SetLevelSelected(0, 0, BattleManager.EGameDifficulty.EGD_Hard);
+		BattleManager.BattleSuccess();
+		Game_Common.DailyEventSystemManager.BuyAMMOEventListener();
+		Game_Common.DailyEventSystemManager.BuyAMMOEventListener();
+		Scene.BuildMenu().OpenDailyEventTab();
+		PlayerLoop.Step();
+
+		GameObject theAmmoUnit = Scene.Item(DailyGrid, 1);
+		Scene.Click(Scene.Item(DailyGrid, 0));
+		Scene.Click(theAmmoUnit);
+		Assert.Equal(5, Scene.Count(2001));
+		Assert.Equal(1, Scene.Count(3001));
+		Assert.Equal(0, Scene.Count(3002));
+		Assert.Equal("DailyEventCompleted BuyWeaponAMMO=2", LastAnalyticsEvent());
+
+		PlayerLoop.Step();
+		Assert.Equal(1, Scene.Find(DailyGrid).transform.childCount);
+		Assert.Equal("Complete 1 level on hard", Scene.Item(DailyGrid, 0).transform.Find("Label_Desc").GetComponent<UILabel>().text);
+		Scene.Click(Scene.Item(DailyGrid, 0));
+		Assert.Equal(1, Scene.Count(3002));
+	}
+
+	[Fact]
 	public void NestedRewardBundlesGrantEachItemTheirCountOfTimes() {
 		Scene.Boot();
 		Game_Common.RewardSystemManager.ObtainReward(3);
