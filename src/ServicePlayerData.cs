@@ -117,9 +117,7 @@ public static class ServicePlayerData {
 		if (theFirstDay < 0 || Today >= theFirstDay + Game_Common.DataManager.SignRewardDataArray.Length) {
 			theFirstDay = Today;
 			PlayerPrefs.SetInt("Sign_FirstDay", theFirstDay);
-			for (int i = 1; i <= Game_Common.DataManager.SignRewardDataArray.Length; i++) {
-				PlayerPrefs.DeleteKey("Sign_" + i);
-			}
+			DeleteSignInDays();
 		}
 		return theFirstDay;
 	}
@@ -148,6 +146,12 @@ public static class ServicePlayerData {
 	public static void SignIn(int theDay) {
 		PlayerPrefs.SetInt("Sign_" + theDay, 1);
 	}
+
+	private static void DeleteSignInDays() {
+		for (int i = 1; i <= Game_Common.DataManager.SignRewardDataArray.Length; i++) {
+			PlayerPrefs.DeleteKey("Sign_" + i);
+		}
+	}
 	#endregion
 
 	public static void ClearServicePlayerData() {
@@ -160,8 +164,6 @@ public static class ServicePlayerData {
 		for (int i = 0; i < QuestSystemManager.QuestType.GetQuestTypeCount(); i++) {
 			PlayerPrefs.DeleteKey("Quest_" + i);
 		}
-		for (int i = 1; i <= Game_Common.DataManager.SignRewardDataArray.Length; i++) {
-			PlayerPrefs.DeleteKey("Sign_" + i);
-		}
+		DeleteSignInDays();
 	}
 }
