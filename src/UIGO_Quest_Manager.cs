@@ -79,6 +79,7 @@ public class UIGO_Quest_Manager : MonoBehaviour {
 			{
 				aGO.transform.Find ("Label_Desc").GetComponent<UILabel>().text = string.Format(Game_Common.DataManager.QuestDataDict[aQuest.QuestId].Desc, Game_Common.DataManager.QuestDataDict[aQuest.QuestId].RequireNum);
 				aGO.transform.Find ("Label_Progress").GetComponent<UILabel>().text = aQuest.DoneNum.ToString()+"/"+aQuest.Require;
+				aGO.transform.Find ("Label_Progress").gameObject.SetActive(true);
 			}
 			
 			aGO.transform.Find ("Label_Award/Sprite_Award_1_Icon").GetComponent<UISprite>().spriteName = Game_Common.RewardSystemManager.GetRewardSpriteName(Game_Common.DataManager.GetQuestData (aQuest.QuestId).RewardId,1);

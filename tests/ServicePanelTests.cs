@@ -137,6 +137,11 @@ public class ServicePanelTests {
 		ServicePlayerData.CompleteQuest(Game_Common.QuestSystemManager.GetQuest(3));
 		Game_Common.QuestSystemManager.GetQuestListData();
 		Assert.Equal(4, Game_Common.QuestSystemManager.GetQuestTotalNum());
+
+		// The row that showed the hard stage quest now shows the gun quest with its progress.
+		Reopen(Scene.Find("Tabs/Quest"));
+		Assert.Equal("QuestUnit_3001", Scene.Item(QuestGrid, 2).name);
+		Assert.True(Scene.Item(QuestGrid, 2).transform.Find("Label_Progress").gameObject.activeSelf);
 	}
 
 	[Fact]
