@@ -136,7 +136,14 @@ public class WeaponSystemManager : MonoBehaviour {
 				}
 				else
 				{
-						MainGUIManager.instance.OpenNoMoneyTips();
+						int lv;
+						int maxLv;
+
+						// At the cap the upgrade fails without the no-money tips.
+						if(!IfWeaponMaxLv(theWeaponSaveStr, out lv, out maxLv))
+						{
+								MainGUIManager.instance.OpenNoMoneyTips();
+						}
 
 						Debug.Log ("upgrade fail!");
 						return false;
