@@ -109,7 +109,7 @@ public class SkillManagementSystemManager : MonoBehaviour {
 		return -1;
 	}
 
-	public bool IsSkillInUpgtading(int theSkillID) {
+	public bool IsSkillInUpgrading(int theSkillID) {
 		return -1 != GetSkillLabIndexBySkillID(theSkillID);
 	}
 
@@ -135,7 +135,7 @@ public class SkillManagementSystemManager : MonoBehaviour {
 	public void StartUpgradeSkill(int theSkillID) {
 		int theLabIndex = GetSkillLabIndexBySkillID(Def_EmptyLab);
 
-		if (GetSkillPoint() < 1 || -1 == theLabIndex || IsSkillInUpgtading(theSkillID)) {
+		if (GetSkillPoint() < 1 || -1 == theLabIndex || IsSkillInUpgrading(theSkillID)) {
 			return;
 		}
 

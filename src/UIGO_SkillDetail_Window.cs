@@ -47,7 +47,7 @@ public class UIGO_SkillDetail_Window : MonoBehaviour {
 
 				int theSkillID = SkillManagementSystemManager.GetSkillID(SelectedSkillIndex);
 
-				if ( SkillManagementSystemManager.IsSkillInUpgtading(theSkillID) && UnityEngine.Advertisements.Advertisement.isReady())
+				if ( SkillManagementSystemManager.IsSkillInUpgrading(theSkillID) && UnityEngine.Advertisements.Advertisement.isReady())
 				{
 						isReady = true;
 
@@ -92,7 +92,7 @@ public class UIGO_SkillDetail_Window : MonoBehaviour {
 				int theSkillID;
 			
 				theSkillID = SkillManagementSystemManager.GetSkillID(SelectedSkillIndex);
-			    if( SkillManagementSystemManager.IsSkillInUpgtading(theSkillID) )
+			    if( SkillManagementSystemManager.IsSkillInUpgrading(theSkillID) )
 			    {
 						UIBtn_SpeedUp.gameObject.SetActive(true);
 						UIBtn_FinishNow.gameObject.SetActive(true);
@@ -150,7 +150,7 @@ public class UIGO_SkillDetail_Window : MonoBehaviour {
 
 			SkillManagementSystemManager.StartUpgradeSkill(theSkillID);
 			// The skill is added to the upgrading list only if the upgrade actually started.
-			if( SkillManagementSystemManager.IsSkillInUpgtading(theSkillID) )
+			if( SkillManagementSystemManager.IsSkillInUpgrading(theSkillID) )
 			{
 					MainGUIManager.instance.UIGO_SkillManagement_Manager.UpgradingSkillIndexList.Add(theSkillIndex);
 			}

@@ -84,7 +84,7 @@ public class UIGO_SkillManagement_Manager : MonoBehaviour {
 		theGO.name = "SVItem_Skill_" + aData.SkillID + "";
 		UpdateSkillBtnInfo (theGO, theSkillIndex, aData);
 		
-		if (Game_Common.SkillManagementSystemManager.IsSkillInUpgtading(aData.SkillID))
+		if (Game_Common.SkillManagementSystemManager.IsSkillInUpgrading(aData.SkillID))
 		{
 			UpgradingSkillIndexList.Add(theSkillIndex);
 		}
@@ -129,7 +129,7 @@ public class UIGO_SkillManagement_Manager : MonoBehaviour {
 			GameObject aBtn = UIGrid_SkillRoot.transform.GetChild(i).gameObject;
 			DataManager.SkillManagement_Data aSkillData = Game_Common.SkillManagementSystemManager.GetSkillManagementData(i);
 
-			if (Game_Common.SkillManagementSystemManager.IsSkillInUpgtading(aSkillData.SkillID))
+			if (Game_Common.SkillManagementSystemManager.IsSkillInUpgrading(aSkillData.SkillID))
 			{
 				int aSkillLabIndex = Game_Common.SkillManagementSystemManager.GetSkillLabIndexBySkillID(aSkillData.SkillID);
 				if (Game_Common.SkillManagementSystemManager.CompleteUpgradeSkill(aSkillLabIndex))

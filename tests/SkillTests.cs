@@ -56,7 +56,7 @@ public class SkillTests {
 		Assert.True(Scene.Shown("NotEnough"));
 		Assert.Equal("skillPoint", Scene.Get<UISprite>("NotEnough/Item").spriteName);
 		Assert.Equal(3, Scene.Find("NotEnough/Grid").transform.childCount);
-		Assert.False(Skills.IsSkillInUpgtading(1));
+		Assert.False(Skills.IsSkillInUpgrading(1));
 
 		Game_Common.PlayerDataManager.ObtainGameItem(4001, 3);
 		Skills.StartUpgradeSkill(1);
@@ -68,7 +68,7 @@ public class SkillTests {
 		PlayerLoop.Step();
 		Assert.Equal("skillLab", Scene.Get<UISprite>("NotEnough/Item").spriteName);
 		Assert.Equal(0, Scene.Find("NotEnough/Grid").transform.childCount);
-		Assert.False(Skills.IsSkillInUpgtading(3));
+		Assert.False(Skills.IsSkillInUpgrading(3));
 		Assert.Equal(1, Skills.GetSkillPoint());
 	}
 
@@ -111,7 +111,7 @@ public class SkillTests {
 
 		Scene.Click(Detail + "/FinishNow");
 		PlayerLoop.Step();
-		Assert.True(Skills.IsSkillInUpgtading(3));
+		Assert.True(Skills.IsSkillInUpgrading(3));
 		PlayerDataManager.MoneyManager.AddGold(70);
 		OpenDetail(2);
 		Scene.Click(Detail + "/FinishNow");
@@ -126,7 +126,7 @@ public class SkillTests {
 		Assert.Equal(7200, Skills.GetUpgradeTime(0));
 		OpenDetail(2);
 		Scene.Click(Detail + "/Cancel");
-		Assert.False(Skills.IsSkillInUpgtading(3));
+		Assert.False(Skills.IsSkillInUpgrading(3));
 		Assert.Equal("1", Scene.Text("Tabs/Skill/Points"));
 		Assert.Equal("2/2", Scene.Text("Tabs/Skill/Labs"));
 	}
