@@ -184,7 +184,7 @@ public partial class DataManager
     }
     #endregion
     
-    #region NG_100_skillmanagement_objects
+    #region SkillManagement
 
     [System.Serializable]
     public class SkillManagement_Data

@@ -182,7 +182,7 @@ public class UIGO_SkillManagement_Manager : MonoBehaviour {
 
 	#endregion
 
-	#region > Evnet <-------------------------------------
+	#region > Event <-------------------------------------
 	
 	private void Btn_SkillBtn_OnClick(GameObject theGO)
 	{
