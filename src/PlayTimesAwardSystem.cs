@@ -51,7 +51,7 @@ public class PlayTimesAwardSystem : MonoBehaviour {
 
 
 	public bool IsHaveAdd() {
-		return 0 < GameLevelPlayTime ? true : false;
+		return 0 < GameLevelPlayTime;
 	}
 
 	public void AddGameLevelPlayTime(int theTime) {

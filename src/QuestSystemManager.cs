@@ -160,7 +160,7 @@ public class QuestSystemManager : MonoBehaviour {
 		GetQuestListData();
 		// Subscribes each time Init runs and is never removed here, so calling Init twice makes
 		// each won battle update progress twice.
-		BattleManager.OnBattleSuccess += new System.Action<BattleManager.EGameDifficulty>(BattleEventListener);
+		BattleManager.OnBattleSuccess += BattleEventListener;
 	}
 	
 	public void BattleEventListener(BattleManager.EGameDifficulty theGDEnum) {
@@ -174,7 +174,7 @@ public class QuestSystemManager : MonoBehaviour {
 		
 		QuestList.Clear();
 		
-		for(int i=0;i<QuestSystemManager.QuestType.GetQuestTypeCount();i++) {
+		for(int i=0;i<QuestType.GetQuestTypeCount();i++) {
 			if(-1 != thePlayerDataQuestList[i]) {
 				Quest newQuest = new Quest();
 				newQuest.QuestId = thePlayerDataQuestList[i];

@@ -186,7 +186,7 @@ public class UIGO_Tutorial_Manager : MonoBehaviour {
 					{
 							GameObject theBtn = null;
 
-							theBtn = ((MainGUIManager.instance.UIGunShopPanel.gameObject.transform.Find("Panel-Buyed/Btn_EquipCrashBuy").gameObject));
+							theBtn = MainGUIManager.instance.UIGunShopPanel.gameObject.transform.Find("Panel-Buyed/Btn_EquipCrashBuy").gameObject;
 							
 							UIGO_AvoidInputPanel.SetActive(true);
 							

@@ -111,7 +111,6 @@ public class WeaponSystemManager : MonoBehaviour {
 						int lv;
 						int maxLv;
 
-						maxLv = GetWeaponMaxLv(theWeaponSaveStr);
 						if(IfWeaponMaxLv(theWeaponSaveStr, out lv, out maxLv))
 						{
 									return false;
