@@ -293,7 +293,7 @@ public class DailyEventSystemManager : MonoBehaviour
         {
             // Entries equal to -999 are left out, so list indexes can drift from table positions
             // once any entry is dropped.
-            if (theNumArray[i] != -999)
+            if (theNumArray[i] != ServicePlayerData.Def_DailyEventCompleted)
             {
                 DailyEvent tmpDEOA = new DailyEvent();
                 tmpDEOA.DailyEventId = Game_Common.DataManager.DailyEventDataArray[i].Id;

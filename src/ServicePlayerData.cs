@@ -8,7 +8,7 @@ using System;
 public static class ServicePlayerData {
 
 	// A claimed daily event, as DailyEventSystemManager reads it.
-	private const int Def_DailyEventCompleted = -999;
+	public const int Def_DailyEventCompleted = -999;
 
 	private static int Today {
 		get { return (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay); }
