@@ -53,11 +53,11 @@ public class DailyEventSystemManager : MonoBehaviour
         /// All three cases set param 0, so a plain enum compares as the "any param" form. A value
         /// outside the switch yields LevelComplete with param 0 from the field defaults.
         /// </summary>
-        public static implicit operator DailyEventType(EDailyEvent thDEEnum)
+        public static implicit operator DailyEventType(EDailyEvent theDEEnum)
         {
             DailyEventType theDailyEventType = new DailyEventType();
 
-            switch (thDEEnum)
+            switch (theDEEnum)
             {
                 case EDailyEvent.BuyWeaponAMMO:
                     theDailyEventType.DailyEventEnum = EDailyEvent.BuyWeaponAMMO;

@@ -107,10 +107,10 @@ public class QY_UnityAnalytics : MonoBehaviour
 	                            BattleManager.EGameDifficulty theD)
 	{
 		// Sends the same payload as StageLevelBegin, under the LevelCompleted event name.
-		string EN_StageLevelBegin = EN_LevelCompleted;
-		Dictionary<string , object> EDD_StageLevelBegin = new Dictionary<string , object>();
-		EDD_StageLevelBegin.Add("Difficulty" ,  theD.ToString());
-		UnityAnalytics.CustomEvent(EN_StageLevelBegin , EDD_StageLevelBegin);
+		string EN_StageLevelCompleted = EN_LevelCompleted;
+		Dictionary<string , object> EDD_StageLevelCompleted = new Dictionary<string , object>();
+		EDD_StageLevelCompleted.Add("Difficulty" ,  theD.ToString());
+		UnityAnalytics.CustomEvent(EN_StageLevelCompleted , EDD_StageLevelCompleted);
 	}
 
 	public void OpenMainUITab(string theTab)
